@@ -214,11 +214,12 @@ namespace BarcodeScan {
 			// The record is only added in memory here; the write below saves it to the result
 			// file.
 			AssetData.m_txtResultFile.AddRecord(strResult);
+			AssetData.m_nResultRecord++;
 
 			Cursor cursor = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
 			// Every added surplus item rewrites the whole result file at once.
-			AssetData.WriteResultTxtFile();
+			AssetData.WriteUFIDAResultTxtFile(AssetData.m_strUFIDAResultFileName);
 			Cursor.Current = cursor;						//显示光标→默认
 
 			MessageBox.Show("资产添加成功!", "信息提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -244,7 +245,7 @@ namespace BarcodeScan {
 
 				Cursor cursor = Cursor.Current;
 				Cursor.Current = Cursors.WaitCursor;
-				AssetData.WriteResultTxtFile();
+				AssetData.WriteUFIDAResultTxtFile(AssetData.m_strUFIDAResultFileName);
 				Cursor.Current = cursor;						//显示光标→默认
 
 				MessageBox.Show("盘查结果文件清除完毕!","", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -266,7 +267,7 @@ namespace BarcodeScan {
 			     AssetData.m_txtResultFile.AddRecord(strTmp);
 			}
 			AssetData.m_nResultRecord = nCount;
-			AssetData.WriteResultTxtFile();
+			AssetData.WriteUFIDAResultTxtFile(AssetData.m_strUFIDAResultFileName);
 			return 1;
 		}
 

@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Text;
+
+namespace CTxtFile
+{
+	/// <summary>
+	/// A text file of records, one record a line, read and written with the system code page.
+	/// </summary>
+	public class CTxtFile
+	{
+		public ArrayList m_TextStringArray = new ArrayList();
+		public int m_nRecordCount;
+
+		private string m_strPath = String.Empty;
+		private char m_chSplit = '|';
+
+		public void Reset()
+		{
+			m_TextStringArray.Clear();
+			m_nRecordCount = 0;
+			m_strPath = String.Empty;
+		}
+
+		public void SetPath(string strPath)
+		{
+			m_strPath = strPath;
+		}
+
+		public void SetSplit(char chSplit)
+		{
+			m_chSplit = chSplit;
+		}
+
+		/// <summary>
+		/// Adds the file's non-empty lines as records. A missing file adds nothing.
+		/// </summary>
+		public void ReadFile()
+		{
+			if (!File.Exists(m_strPath))
+			{
+				return;
+			}
+			foreach (string strLine in File.ReadAllLines(m_strPath, Encoding.Default))
+			{
+				if (strLine.Trim().Length > 0)
+				{
+					AddRecord(strLine);
+				}
+			}
+		}
+
+		public void WriteFile()
+		{
+			StreamWriter sw = new StreamWriter(m_strPath, false, Encoding.Default);
+			for (int i = 0; i < m_nRecordCount; i++)
+			{
+				sw.WriteLine((string)m_TextStringArray[i]);
+			}
+			sw.Close();
+		}
+
+		public string GetRecord(int nIndex)
+		{
+			return (string)m_TextStringArray[nIndex];
+		}
+
+		public void SetRecord(int nIndex, string strRecord)
+		{
+			m_TextStringArray[nIndex] = strRecord;
+		}
+
+		public void AddRecord(string strRecord)
+		{
+			m_nRecordCount = m_TextStringArray.Add(strRecord) + 1;
+		}
+	}
+}
