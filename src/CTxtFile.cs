@@ -34,10 +34,12 @@ namespace CTxtFile
 		}
 
 		/// <summary>
-		/// Adds the file's non-empty lines as records. A missing file adds nothing.
+		/// Loads the file's non-empty lines as the records. A missing file gives no records.
 		/// </summary>
 		public void ReadFile()
 		{
+			m_TextStringArray.Clear();
+			m_nRecordCount = 0;
 			if (!File.Exists(m_strPath))
 			{
 				return;

@@ -203,7 +203,8 @@ namespace BarcodeScan
 				return;
 			}
 
-			string strRecord = AssetData.MakeScanRecord( nIndex, AssetData.m_FieldInfo.m_nCountField - 1, dlg.m_nCount.ToString() );
+			int nNewCount = dlg.m_nCount;
+			string strRecord = AssetData.MakeScanRecord( nIndex, AssetData.m_FieldInfo.m_nCountField - 1, nNewCount.ToString() );
 			AssetData.m_txtScanFile.SetRecord( nIndex, strRecord );
 
 			lbStatus.Text = "该记录修改!";

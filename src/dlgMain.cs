@@ -86,14 +86,15 @@ namespace BarcodeScan
 
 			AssetData.m_iniFileProfile = new CIniFileProfile.CIniFileProfile(AssetData.m_strIniFileProfileName);
 
-			// There are fixed slots for 50 dictionaries; each slot starts with an empty name and
-			// zero field and record counts.
+			// There are fixed slots for 50 dictionaries; each slot starts with an empty file, an
+			// empty name and zero field and record counts.
 			AssetData.m_txtDictFile    = new CTxtFile.CTxtFile[50];
 			AssetData.m_strDictName   = new string[50];
 			AssetData.m_nDictField    = new int[50];
 			AssetData.m_nDictRecord   = new int[50];
 			for (int i=0;i<50;i++)
 			{
+				AssetData.m_txtDictFile[i] = new CTxtFile.CTxtFile();
 				AssetData.m_strDictName[i] = string.Empty;
 				AssetData.m_nDictField[i]  = 0;
 				AssetData.m_nDictRecord[i] = 0;
