@@ -6,13 +6,6 @@ namespace BarcodeScan.Tests
 	/// <summary>1-序列号: serial numbers into SNScan.txt.</summary>
 	public class SNScanTests
 	{
-		static string Scan(dlgSNScan f, string barcode)
-		{
-			UI.Set(f, "tbBarcode", barcode);
-			UI.Call(f, "dlgSNScan_KeyDown", null, new KeyEventArgs(Keys.Enter));
-			return UI.Get<Label>(f, "lbStatus").Text;
-		}
-
 		[Fact]
 		public void SerialNumbersAreCollectedWithUserStockAndTime()
 		{
@@ -21,11 +14,11 @@ namespace BarcodeScan.Tests
 			UI.Set(f, "tbUser", "U1");
 			UI.Set(f, "tbStock", "W1");
 			foreach (string sn in new[] { "SN1", "SN2", "SN3" })
-				Assert.Equal("成功添加一条记录!", Scan(f, sn));
-			Assert.Equal("该条码已扫描过!", Scan(f, "SN2"));
-			Assert.Equal("条码为空，无法处理!", Scan(f, ""));
+				Assert.Equal("成功添加一条记录!", UI.Scan(f, sn));
+			Assert.Equal("该条码已扫描过!", UI.Scan(f, "SN2"));
+			Assert.Equal("条码为空，无法处理!", UI.Scan(f, ""));
 			Assert.Equal("记录总数[3]", UI.Get<Label>(f, "lbStat").Text);
-			UI.Call(f, "dlgSNScan_KeyDown", null, new KeyEventArgs(Keys.Escape));
+			UI.Key(f, Keys.Escape);
 
 			string[] lines = UI.Lines("SNScan.txt");
 			Assert.Equal(3, lines.Length);
@@ -39,8 +32,8 @@ namespace BarcodeScan.Tests
 			UI.Setup();
 			dlgSNScan f = UI.Open(new dlgSNScan());
 			for (int i = 1; i <= 5; i++)
-				Scan(f, "SN" + i);
-			System.Collections.Generic.List<string> seen = UI.Modal(() => Scan(f, "SN6"), UI.Answer("Ok"));
+				UI.Scan(f, "SN" + i);
+			System.Collections.Generic.List<string> seen = UI.Modal(() => UI.Scan(f, "SN6"), UI.Answer("Ok"));
 			Assert.Equal(new[] { "该功能模块未购买授权，演示扫描次数超出，无法继续操作！" }, seen);
 			Assert.Equal(5, AssetData.m_txtScanFile.m_nRecordCount);
 			f.Close();

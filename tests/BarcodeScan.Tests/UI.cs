@@ -78,6 +78,21 @@ namespace BarcodeScan.Tests
 			Call(f, handler, null, EventArgs.Empty);
 		}
 
+		/// <summary>Presses a key on a form; KeyPreview hands it to the form's KeyDown handler.</summary>
+		public static void Key(Form f, Keys key)
+		{
+			Call(f, f.Name + "_KeyDown", null, new KeyEventArgs(key));
+		}
+
+		/// <summary>Scans a code into the barcode box, as a scanner that ends with Enter does, and
+		/// returns the status line.</summary>
+		public static string Scan(Form f, string code)
+		{
+			Set(f, "tbBarcode", code);
+			Key(f, Keys.Enter);
+			return Get<Label>(f, "lbStatus").Text;
+		}
+
 		/// <summary>Shows a form as its caller does, so that its Load runs.</summary>
 		public static T Open<T>(T f) where T : Form
 		{
