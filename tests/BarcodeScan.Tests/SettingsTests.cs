@@ -7,13 +7,6 @@ namespace BarcodeScan.Tests
 	/// <summary>6-设置: the clock and the U8 version.</summary>
 	public class SettingsTests
 	{
-		static void Choose(dlgOption option, int item)
-		{
-			ListView lv = UI.Get<ListView>(option, "lvMain");
-			lv.SelectedItems.Clear();
-			lv.Items[item].Selected = true;
-			UI.Call(option, "lvMain_Click", null, EventArgs.Empty);
-		}
 
 		[Fact]
 		public void ClockIsSetToTheChosenMomentInUtc()
@@ -21,7 +14,7 @@ namespace BarcodeScan.Tests
 			UI.Setup();
 			dlgOption option = UI.Open(new dlgOption());
 			DateTime local = new DateTime(2026, 3, 1, 7, 30, 15);
-			string printed = UI.NativeStderr(() => UI.Modal(() => Choose(option, 0), f =>
+			string printed = UI.NativeStderr(() => UI.Modal(() => UI.Choose(option, 0), f =>
 			{
 				UI.Get<DateTimePicker>(f, "dtpDate").Value = local.Date.AddHours(12);
 				UI.Get<DateTimePicker>(f, "dtpTime").Value = new DateTime(2000, 1, 1) + local.TimeOfDay;
@@ -30,7 +23,7 @@ namespace BarcodeScan.Tests
 			DateTime utc = local - TimeZoneInfo.Local.GetUtcOffset(local);
 			Assert.Equal("SetSystemTime " + utc.ToString("yyyy-MM-dd HH:mm:ss") + " UTC\n", printed);
 
-			printed = UI.NativeStderr(() => UI.Modal(() => Choose(option, 0),
+			printed = UI.NativeStderr(() => UI.Modal(() => UI.Choose(option, 0),
 				f => UI.Call(f, "dlgDateTime_KeyDown", null, new KeyEventArgs(Keys.Escape))));
 			Assert.Equal("", printed);
 		}
@@ -40,7 +33,7 @@ namespace BarcodeScan.Tests
 		{
 			UI.Setup();
 			dlgOption option = UI.Open(new dlgOption());
-			UI.Modal(() => Choose(option, 1), f =>
+			UI.Modal(() => UI.Choose(option, 1), f =>
 			{
 				Assert.Equal(AssetData.U8_VER_125, UI.Get<ListBox>(f, "lbVersion").SelectedIndex);
 				UI.Get<ListBox>(f, "lbVersion").SelectedItem = "11.1";
@@ -51,7 +44,7 @@ namespace BarcodeScan.Tests
 			UI.Open(new dlgUFIDACheck()).Close();
 			Assert.Equal(43, AssetData.m_nScanField);
 
-			UI.Modal(() => Choose(option, 1), UI.Enter("lbVersion", "8.72", "btnExit_Click"));
+			UI.Modal(() => UI.Choose(option, 1), UI.Enter("lbVersion", "8.72", "btnExit_Click"));
 			Assert.Equal(AssetData.U8_VER_111, AssetData.m_nU8Version);
 		}
 	}

@@ -16,13 +16,6 @@ namespace BarcodeScan.Tests
 			return main;
 		}
 
-		static void Choose(dlgMain main, int item)
-		{
-			ListView lv = UI.Get<ListView>(main, "lvMain");
-			lv.SelectedItems.Clear();
-			lv.Items[item].Selected = true;
-			UI.Call(main, "lvMain_Click", null, EventArgs.Empty);
-		}
 
 		[Fact]
 		public void StartsWithSplashLicenceMessageAndMenu()
@@ -39,7 +32,7 @@ namespace BarcodeScan.Tests
 			Assert.Equal("用友U8固定资产盘查程序", UI.Get<Label>(main, "lbTips").Text);
 			Assert.False(AssetData.m_bRegKeySN);
 
-			seen = UI.Modal(() => Choose(main, 0), UI.Answer("Ok"), f => UI.Click(f, "btnExit_Click"));
+			seen = UI.Modal(() => UI.Choose(main, 0), UI.Answer("Ok"), f => UI.Click(f, "btnExit_Click"));
 			Assert.Equal(new[] { "该功能模块未购买授权，只能以演示模式进行操作！", "dlgSNScan" }, seen);
 			main.Close();
 		}
@@ -50,17 +43,17 @@ namespace BarcodeScan.Tests
 			System.Collections.Generic.List<string> seen;
 			dlgMain main = Start(out seen);
 			string version = null;
-			UI.Modal(() => Choose(main, 6), f =>
+			UI.Modal(() => UI.Choose(main, 6), f =>
 			{
 				version = UI.Get<Label>(f, "lbVersion").Text + UI.Get<Label>(f, "lbTitle").Text;
 				UI.Call(f, "dlgAbout_KeyDown", null, new KeyEventArgs(Keys.Escape));
 			});
 			Assert.Equal("版本 1.0.0.0条码扫描系统", version);
 
-			seen = UI.Modal(() => Choose(main, 7), UI.Answer("No"));
+			seen = UI.Modal(() => UI.Choose(main, 7), UI.Answer("No"));
 			Assert.StartsWith("是否要退出", Assert.Single(seen));
 			Assert.True(main.Visible);
-			UI.Modal(() => Choose(main, 7), UI.Answer("Yes"));
+			UI.Modal(() => UI.Choose(main, 7), UI.Answer("Yes"));
 			Assert.True(main.IsDisposed);
 		}
 	}

@@ -10,13 +10,6 @@ namespace BarcodeScan.Tests
 	{
 		static readonly string Demo = "该功能模块未购买授权，演示扫描次数超出，无法继续操作！";
 
-		static void Choose(Form menu, int item)
-		{
-			ListView lv = UI.Get<ListView>(menu, "lvMain");
-			lv.SelectedItems.Clear();
-			lv.Items[item].Selected = true;
-			UI.Call(menu, "lvMain_Click", null, EventArgs.Empty);
-		}
 
 		/// <summary>Scans a code, then types a count and Enter in the count box.</summary>
 		static string Count(Form f, string code, string count)
@@ -89,7 +82,7 @@ namespace BarcodeScan.Tests
 			UI.Data("STIScan.txt", "A|Apple|5|", "B|Banana|2|", "C|Cherry|1|");
 			dlgStockInOut menu = UI.Open(new dlgStockInOut());
 			string unknown = null;
-			UI.Modal(() => Choose(menu, 0), f =>
+			UI.Modal(() => UI.Choose(menu, 0), f =>
 			{
 				UI.Modal(() => UI.Scan(f, "C"), UI.Enter("tbCount", "5", "btnOK_Click"));
 				unknown = UI.Scan(f, "Z");
@@ -106,7 +99,7 @@ namespace BarcodeScan.Tests
 			UI.Data("STOScan.txt", "A|Apple|2|0");
 			dlgStockInOut menu = UI.Open(new dlgStockInOut());
 			List<string> refused = null, no = null, yes = null;
-			UI.Modal(() => Choose(menu, 1), f =>
+			UI.Modal(() => UI.Choose(menu, 1), f =>
 			{
 				no = UI.Modal(() => UI.Scan(f, "A"), c =>
 				{
@@ -130,7 +123,7 @@ namespace BarcodeScan.Tests
 			UI.Data("STIScan.txt", "A|Apple|5|");
 			dlgStockInOut menu = UI.Open(new dlgStockInOut());
 			List<string> seen = null;
-			UI.Modal(() => Choose(menu, 0), f =>
+			UI.Modal(() => UI.Choose(menu, 0), f =>
 			{
 				for (int i = 1; i <= 5; i++)
 					UI.Modal(() => UI.Scan(f, "A"), UI.Enter("tbCount", i.ToString(), "btnOK_Click"));

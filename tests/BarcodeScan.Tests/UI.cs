@@ -78,6 +78,36 @@ namespace BarcodeScan.Tests
 			Call(f, handler, null, EventArgs.Empty);
 		}
 
+		/// <summary>Chooses an entry of a menu form, as a tap on it does.</summary>
+		public static void Choose(Form menu, int item)
+		{
+			ListView lv = Get<ListView>(menu, "lvMain");
+			lv.SelectedItems.Clear();
+			lv.Items[item].Selected = true;
+			Call(menu, "lvMain_Click", null, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// In an add or change dialog, types each non-null value into the row of its index, then
+		/// presses F1 to add or change.
+		/// </summary>
+		public static Action<Form> Edit(params string[] values)
+		{
+			return f =>
+			{
+				ListView lv = Get<ListView>(f, "lvInfo");
+				for (int i = 0; i < values.Length; i++)
+				{
+					if (values[i] == null)
+						continue;
+					lv.SelectedItems.Clear();
+					lv.Items[i].Selected = true;
+					Set(f, "tbFieldValue", values[i]);
+				}
+				Key(f, Keys.F1);
+			};
+		}
+
 		/// <summary>Presses a key on a form; KeyPreview hands it to the form's KeyDown handler.</summary>
 		public static void Key(Form f, Keys key)
 		{
