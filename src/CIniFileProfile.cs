@@ -50,7 +50,7 @@ namespace CIniFileProfile
 					lines.Insert(i, strEntry);
 				}
 			}
-			File.WriteAllLines(m_strPath, lines.ToArray(), Encoding.Default);
+			File.WriteAllBytes(m_strPath, Encoding.Default.GetBytes(String.Join("\r\n", lines.ToArray()) + "\r\n"));
 		}
 
 		private static bool IsKey(string strLine, string strKey)

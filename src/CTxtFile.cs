@@ -53,14 +53,17 @@ namespace CTxtFile
 			}
 		}
 
+		/// <summary>
+		/// Writes every record as a line ending in CR LF, without a byte order mark.
+		/// </summary>
 		public void WriteFile()
 		{
-			StreamWriter sw = new StreamWriter(m_strPath, false, Encoding.Default);
+			StringBuilder sb = new StringBuilder();
 			for (int i = 0; i < m_nRecordCount; i++)
 			{
-				sw.WriteLine((string)m_TextStringArray[i]);
+				sb.Append((string)m_TextStringArray[i]).Append("\r\n");
 			}
-			sw.Close();
+			File.WriteAllBytes(m_strPath, Encoding.Default.GetBytes(sb.ToString()));
 		}
 
 		public string GetRecord(int nIndex)

@@ -18,7 +18,7 @@ namespace BarcodeScan.Tests
 			txt.SetRecord(1, "b|3");
 			txt.AddRecord("c|4");
 			txt.WriteFile();
-			Assert.Equal(new[] { "a|1", "b|3", "c|4" }, UI.Lines("t.txt"));
+			Assert.Equal("a|1\r\nb|3\r\nc|4\r\n", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(UI.Dir, "t.txt"))));
 
 			txt.Reset();
 			txt.SetPath(Path.Combine(UI.Dir, "missing.txt"));

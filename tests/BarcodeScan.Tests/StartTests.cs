@@ -23,7 +23,7 @@ namespace BarcodeScan.Tests
 			System.Collections.Generic.List<string> seen;
 			dlgMain main = Start(out seen);
 			Assert.Equal(new[] { "本程序未找到注册授权信息，无法在该设备上运行!" }, seen);
-			Assert.False(Application.OpenForms.OfType<dlgSplash>().Any(f => f.Visible));
+			Assert.DoesNotContain(Application.OpenForms.OfType<dlgSplash>(), f => f.Visible);
 			Assert.Equal("条码扫描系统", main.Text);
 			ListView lv = UI.Get<ListView>(main, "lvMain");
 			Assert.Equal(new[] { "1-序列号", "2-盘库存", "3-出入库", "4-盘资产", "5-用友U8", "6-设置", "7-关于", "8-退出" },
