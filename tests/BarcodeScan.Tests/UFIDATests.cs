@@ -53,13 +53,25 @@ namespace BarcodeScan.Tests
 		}
 
 		[Fact]
-		public void SurplusAssetIsAddedWithoutAssetNumber()
+		public void SurplusAssetIsAddedWithoutAssetNumberAndCanBeBrowsed()
 		{
-			dlgUFIDACheck menu = Menu(Card("A-1", "Desk"));
+			dlgUFIDACheck menu = Menu();
 			List<string> seen = UI.Modal(() => UI.Choose(menu, 1), UI.Edit(null, null, null, "Safe"), UI.Answer("Ok"));
 			Assert.Equal("资产添加成功!", seen[1]);
-			string[] added = Result(1);
+			string[] added = Result(0);
 			Assert.Equal(new[] { "", "Safe" }, new[] { added[3], added[4] });
+
+			string view = null;
+			UI.Modal(() => UI.Choose(menu, 2), b =>
+			{
+				UI.Modal(() => UI.Choose(b, 3), f =>
+				{
+					view = UI.Get<Label>(f, "lbStatus").Text;
+					UI.Click(f, "btnExit_Click");
+				});
+				UI.Choose(b, 4);
+			});
+			Assert.Equal("盘盈总数=1", view);
 		}
 
 		[Fact]
