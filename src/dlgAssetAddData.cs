@@ -272,6 +272,9 @@ namespace BarcodeScan
 						MessageBoxDefaultButton.Button1) != DialogResult.Yes )
 						return;
 				}
+				// Yes takes the edits as F1 does, which also closes with OK.
+				btnAddDevice_Click(null, null);
+				return;
 			}
 
 			this.DialogResult = DialogResult.OK;

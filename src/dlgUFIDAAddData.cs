@@ -327,6 +327,9 @@ namespace BarcodeScan
                 {
                     return;
                 }
+                // Yes takes the edits as F1 does, which also closes with OK.
+                btnAddDevice_Click(null, null);
+                return;
             }
             DialogResult = System.Windows.Forms.DialogResult.OK;
             Close();

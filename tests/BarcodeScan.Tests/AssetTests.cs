@@ -25,7 +25,7 @@ namespace BarcodeScan.Tests
 			Assert.Equal("在下载数据库中未找到该资产!", UI.Scan(f, "Z9"));
 			Assert.Equal("条码为空，无法处理!", UI.Scan(f, ""));
 			UI.Scan(f, "A2");
-			List<string> seen = UI.Modal(() => UI.Key(f, Keys.F1), UI.Edit(null, null, null, "R9"), UI.Answer("Ok"));
+			List<string> seen = UI.Modal(() => UI.Key(f, Keys.F1), UI.Edit(Keys.F1, null, null, null, "R9"), UI.Answer("Ok"));
 			Assert.Equal(new[] { "dlgAssetAddData", "资产变更成功!" }, seen);
 			UI.Key(f, Keys.Escape);
 			Assert.Equal(new[] { "U|A1|Desk|R1|Li|盘亏", "U|A2|Chair|R9|Li|盘实", "U|A3|Lamp|R2|Wang|盘亏" }, UI.Lines("AssetCheck.txt"));
@@ -35,7 +35,7 @@ namespace BarcodeScan.Tests
 		public void SurplusAssetIsAddedWithItsStatus()
 		{
 			dlgAssetCheck menu = Menu("U|A1|Desk|R1|Li|盘亏");
-			List<string> seen = UI.Modal(() => UI.Choose(menu, 1), UI.Edit(null, "A9", "Safe"), UI.Answer("Ok"));
+			List<string> seen = UI.Modal(() => UI.Choose(menu, 1), UI.Edit(Keys.Enter, null, "A9", "Safe"), UI.Answer("Ok"));
 			Assert.Equal("资产添加成功!", seen[1]);
 			Assert.Equal(new[] { "U|A1|Desk|R1|Li|盘亏", "|A9|Safe|||盘盈" }, UI.Lines("AssetCheck.txt"));
 		}

@@ -39,7 +39,7 @@ namespace BarcodeScan.Tests
 			Assert.Equal("该资产盘实!", UI.Scan(f, "sAssetNum`@#sAssetName@@@A-2`@#Chair"));
 			Assert.Equal("总数=3 亏=1 实=2 盈=0", UI.Get<Label>(f, "lbStat").Text);
 			Assert.Equal("该资产已盘查过!", UI.Scan(f, "A-1"));
-			List<string> seen = UI.Modal(() => UI.Key(f, Keys.F1), UI.Edit(new string[15].Concat(new[] { "R9" }).ToArray()), UI.Answer("Ok"));
+			List<string> seen = UI.Modal(() => UI.Key(f, Keys.F1), UI.Edit(Keys.F1, new string[15].Concat(new[] { "R9" }).ToArray()), UI.Answer("Ok"));
 			Assert.Equal("资产变更成功!", seen[1]);
 			Assert.Equal("在下载数据库中未找到该资产!", UI.Scan(f, "A-9"));
 			Assert.Equal("条码为空，无法处理!", UI.Scan(f, ""));
@@ -56,7 +56,7 @@ namespace BarcodeScan.Tests
 		public void SurplusAssetIsAddedWithoutAssetNumberAndCanBeBrowsed()
 		{
 			dlgUFIDACheck menu = Menu();
-			List<string> seen = UI.Modal(() => UI.Choose(menu, 1), UI.Edit(null, null, null, "Safe"), UI.Answer("Ok"));
+			List<string> seen = UI.Modal(() => UI.Choose(menu, 1), UI.Edit(Keys.Enter, null, null, null, "Safe"), UI.Answer("Ok"));
 			Assert.Equal("资产添加成功!", seen[1]);
 			string[] added = Result(0);
 			Assert.Equal(new[] { "", "Safe" }, new[] { added[3], added[4] });

@@ -89,9 +89,9 @@ namespace BarcodeScan.Tests
 
 		/// <summary>
 		/// In an add or change dialog, types each non-null value into the row of its index, then
-		/// presses F1 to add or change.
+		/// presses the key: F1 adds or changes, Enter asks first and is answered Yes.
 		/// </summary>
-		public static Action<Form> Edit(params string[] values)
+		public static Action<Form> Edit(Keys key, params string[] values)
 		{
 			return f =>
 			{
@@ -104,7 +104,10 @@ namespace BarcodeScan.Tests
 					lv.Items[i].Selected = true;
 					Set(f, "tbFieldValue", values[i]);
 				}
-				Key(f, Keys.F1);
+				if (key == Keys.Enter)
+					Modal(() => Key(f, key), Answer("Yes"));
+				else
+					Key(f, key);
 			};
 		}
 
