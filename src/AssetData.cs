@@ -600,7 +600,7 @@ namespace BarcodeScan
             n = strStringArray.Length;
 
             strCombine = String.Empty;
-            if (nField <= n)
+            if (nField < n)
             {
                 for (i = 0; i < n; i++)
                 {
@@ -731,16 +731,18 @@ namespace BarcodeScan
         {
             int i, j;
             int n1 = 0;
+            FileStream fs = null;
 
             try
             {
                 if (!File.Exists(strFileName))
                 {
+                    m_nResultRecord = (int)m_txtResultFile.m_nRecordCount;
                     return;
                 }
 
                 int nLen;
-                FileStream fs = new FileStream(strFileName, FileMode.Open);
+                fs = new FileStream(strFileName, FileMode.Open);
                 nLen = (int)fs.Length;
 
                 byte[] bytes = new byte[nLen];
@@ -756,11 +758,11 @@ namespace BarcodeScan
                     for (i = nBeg; i < nLen; i++)
                     {
                         // A line ends at CR. K1 records how many terminator bytes to skip: 2 for
-                        // CR LF, 1 for a lone CR, 0 when no CR is found before the end of the
-                        // buffer.
+                        // CR LF, 1 for a lone CR (also as the last byte), 0 when no CR is found
+                        // before the end of the buffer.
                         if (bytes[i] == 0x0d)
                         {
-                            if (bytes[i + 1] == 0x0a)
+                            if (i + 1 < nLen && bytes[i + 1] == 0x0a)
                             {
                                 K1 = 2;
                             }
@@ -808,12 +810,16 @@ namespace BarcodeScan
                         n1++;
                     }
                 }
-                fs.Close();
             }
             catch (Exception exc)
             {
                 Console.WriteLine("The file could not be read:");
                 Console.WriteLine(exc.Message);
+            }
+            finally
+            {
+                if (fs != null)
+                    fs.Close();
             }
             m_nResultRecord = (int)m_txtResultFile.m_nRecordCount;
         }

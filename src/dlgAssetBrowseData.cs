@@ -109,7 +109,7 @@ namespace BarcodeScan
                 strFieldName = AssetData.m_FieldInfo.GetFieldName(i);
                 nFieldLength = AssetData.m_FieldInfo.GetFieldLength(i);
                 strInputMethod = AssetData.m_FieldInfo.GetFieldTextFromName(strFieldName);
-                if (display == 1)
+                if (display != 0)
                 {
                     System.Windows.Forms.ColumnHeader lvTC;
                     lvTC = new System.Windows.Forms.ColumnHeader();

@@ -331,11 +331,15 @@ namespace BarcodeScan
                 lbStatus.Text = strStatus;
                 lbStatus.ForeColor = this.COLOR_REAL;
                 // Only this branch changes data: it sets the status field, flags the file for
-                // saving, and moves one count from 亏 to 实.
+                // saving, and moves one count from 亏 to 实. Any other status was already counted
+                // as 实 at load.
                 MarkFlagRecord(nPos, "盘实");
                 AssetData.m_nScanModify = 1;
-                m_nCheckReal++;
-                m_nCheckVirture--;
+                if (strFlag == "盘亏")
+                {
+                    m_nCheckReal++;
+                    m_nCheckVirture--;
+                }
                 DisplayAssetScan();
                 strTemp = AssetData.MakeScanRecordInfo(nPos);
                 DisplayList(strTemp);
@@ -543,7 +547,9 @@ namespace BarcodeScan
             strInfo = AssetData.MakeScanRecordInfo(m_nCurrentIndex);
             dlgAddData.m_strInfo = strInfo;
 
-            if (dlgAddData.ShowDialog()==DialogResult.Cancel)
+            DialogResult result = dlgAddData.ShowDialog();
+            dlgAddData.Dispose();
+            if (result==DialogResult.Cancel)
             {
                 return ;
             }

@@ -334,15 +334,22 @@ namespace BarcodeScan
 				else
 				{
 
-					// An empty count box counts as 1. Convert.ToInt16 throws on text that is not a
-					// number, or on a value outside -32768..32767.
+					// An empty count box counts as 1. Text that is not a number, or a value outside
+					// -32768..32767, is refused and nothing is submitted.
 					if( tbCount.Text.Length == 0 )
 					{
 						m_nCount = 1;
 					}
+					else if( !Int16.TryParse( tbCount.Text, out short nCount ) )
+					{
+						lbStatus.Text = "请输入整数数量!";
+						lbStatus.ForeColor = COLOR_UNFOUND;
+						tbCount.SelectAll();
+						return;
+					}
 					else
 					{
-						m_nCount = Convert.ToInt16( tbCount.Text );
+						m_nCount = nCount;
 					}
 					OnSubmit( m_strBarcode, m_nCount );
 
@@ -561,7 +568,7 @@ namespace BarcodeScan
 				{
 					// The stored count is added to the new count. For example, a stored 3 plus a
 					// submitted 2 is written back as 5. An empty stored count counts as 0.
-					nCountSum = Convert.ToInt16( strCount );
+					nCountSum = Convert.ToInt32( strCount );
 				}
 				nCountSum = nCountSum + nCount;
 

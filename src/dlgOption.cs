@@ -133,6 +133,7 @@ namespace BarcodeScan
       {
          dlgDateTime dlg=new dlgDateTime ();
          dlg.ShowDialog ();
+         dlg.Dispose ();
       }
 
 		/// <summary>
@@ -144,6 +145,7 @@ namespace BarcodeScan
          dlgUFIDASetup dlg=new dlgUFIDASetup();
          dlg.m_nVersion=AssetData.m_nU8Version;
 			dlg.ShowDialog();
+         dlg.Dispose();
          AssetData.m_nU8Version=dlg.m_nVersion;
          string strVersion;
          strVersion=AssetData.m_nU8Version.ToString ();

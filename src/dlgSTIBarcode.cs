@@ -177,7 +177,9 @@ namespace BarcodeScan
          // The dialog starts with the count already stored in the record, so cancelling keeps that
          // value.
          dlg.m_nCount=nCount;
-         if (dlg.ShowDialog()==DialogResult.Cancel)
+         DialogResult result=dlg.ShowDialog();
+         dlg.Dispose();
+         if (result==DialogResult.Cancel)
             return;
 
          nNewCount=dlg.m_nCount;

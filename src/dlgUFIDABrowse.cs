@@ -180,6 +180,7 @@ namespace BarcodeScan
 			// Type 0 selects all records. Types 1 to 3 match missing, matched and surplus.
 			frm.m_nBrowseDataType = 0;
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 
 		private void OnBrowseVirtual()
@@ -194,6 +195,7 @@ namespace BarcodeScan
 			dlgUFIDABrowseData frm = new dlgUFIDABrowseData();
 			frm.m_nBrowseDataType = 1;
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 
 		private void OnBrowseReal()
@@ -207,6 +209,7 @@ namespace BarcodeScan
 			dlgUFIDABrowseData frm = new dlgUFIDABrowseData();
 			frm.m_nBrowseDataType = 2;
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 
 		private void OnBrowseExtra()
@@ -221,6 +224,7 @@ namespace BarcodeScan
 			dlgUFIDABrowseData frm = new dlgUFIDABrowseData();
 			frm.m_nBrowseDataType = 3;
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 
 		private void OnBack()

@@ -174,9 +174,9 @@ namespace BarcodeScan
                 strSrcContext = AssetData.m_FieldInfo.GetFieldTextFromName(szFieldName);
                 
                // Field 0 always gets a column, because it becomes the item text. A field with
-               // display flag 1 also gets one. Width is field length times 2 times ratio times
-               // scale; for example length 10, ratio 1.0 and scale 2 give 40 pixels.
-               if ((data == 1) || (m == 0))
+               // a non-zero display flag also gets one. Width is field length times 2 times ratio
+               // times scale; for example length 10, ratio 1.0 and scale 2 give 40 pixels.
+               if ((data != 0) || (m == 0))
                 {
                     ColumnHeader vTemp = new ColumnHeader();
                     vTemp.Text = strSrcContext;
@@ -220,8 +220,7 @@ namespace BarcodeScan
                         int data2;
                         data2 = AssetData.m_FieldInfo.GetFieldDisplay(k);
 
-                        // The column test here is display != 0, while the header test is == 1. A
-                        // display value other than 0 or 1 would add a cell with no header.
+                        // The same display test as the headers, so each cell has its column.
                         if ((data2 != 0) || k == 0)
                         {
                             nFile = AssetData.m_FieldInfo.GetFieldFile(k);

@@ -95,6 +95,7 @@ namespace BarcodeScan.Tests
 			Assert.Equal("", AssetData.ExtractSubString("a|b", 5, '|'));
 			Assert.Equal("a|x|c", AssetData.CombineSubString("x", "a|b|c", 1, '|'));
 			Assert.Equal("a|b|||x", AssetData.CombineSubString("x", "a|b", 4, '|'));
+			Assert.Equal("a|b|x", AssetData.CombineSubString("x", "a|b", 2, '|'));
 		}
 
 		[Fact]
@@ -126,6 +127,9 @@ namespace BarcodeScan.Tests
 			Assert.Equal(2, AssetData.m_nResultRecord);
 			Assert.Equal("P1|C1|A-1|桌子", AssetData.m_txtResultFile.GetRecord(0));
 			Assert.Equal("P1|C1||椅子", AssetData.m_txtResultFile.GetRecord(1));
+
+			AssetData.InitUFIDAResultFile(UI.Data("none.txt"));
+			Assert.Equal(0, AssetData.m_nResultRecord);
 		}
 	}
 }

@@ -24,6 +24,7 @@ namespace BarcodeScan.Tests
 		public void DirectCountAddsAndSumsPerWarehouse()
 		{
 			UI.Setup();
+			UI.Data("DPDScan.txt", "C|40000|W1||");
 			dlgDPDScan scan = UI.Open(new dlgDPDScan());
 			UI.Set(scan, "tbUser", "U1");
 			Assert.Equal(new[] { "仓库为空，请输入仓库!" }, UI.Modal(() => UI.Key(scan, Keys.Enter), UI.Answer("Ok")));
@@ -34,12 +35,18 @@ namespace BarcodeScan.Tests
 				Assert.Equal("成功添加一条记录!", Count(f, "A", "1"));
 				Assert.Equal("成功修改一条记录!", UI.Scan(f, "A"));
 				Count(f, "B", "3");
+				Assert.Equal("请输入整数数量!", Count(f, "D", "x"));
+				UI.Set(f, "tbCount", "4");
+				UI.Key(f, Keys.Enter);
+				Assert.Equal("成功修改一条记录!", Count(f, "C", "1"));
 				UI.Key(f, Keys.Escape);
 			});
 			string[] lines = UI.Lines("DPDScan.txt");
-			Assert.Equal(2, lines.Length);
-			Assert.StartsWith("A|2|W1|U1|", lines[0]);
-			Assert.StartsWith("B|3|W1|U1|", lines[1]);
+			Assert.Equal(4, lines.Length);
+			Assert.StartsWith("C|40001|W1|U1|", lines[0]);
+			Assert.StartsWith("A|2|W1|U1|", lines[1]);
+			Assert.StartsWith("B|3|W1|U1|", lines[2]);
+			Assert.StartsWith("D|4|W1|U1|", lines[3]);
 		}
 
 		[Fact]
