@@ -737,7 +737,6 @@ namespace BarcodeScan
             {
                 if (!File.Exists(strFileName))
                 {
-                    m_nResultRecord = (int)m_txtResultFile.m_nRecordCount;
                     return;
                 }
 
@@ -820,8 +819,9 @@ namespace BarcodeScan
             {
                 if (fs != null)
                     fs.Close();
+                // Also on the early return for a missing file, so the count matches the records.
+                m_nResultRecord = (int)m_txtResultFile.m_nRecordCount;
             }
-            m_nResultRecord = (int)m_txtResultFile.m_nRecordCount;
         }
 
         /// <summary>
